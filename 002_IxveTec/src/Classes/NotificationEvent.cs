@@ -1,3 +1,5 @@
+using LordeRio.Classes;
+
 namespace IxveTec.Classes
 {
     public delegate void NotificationErrorEventHandler(object sender, ErrorEvent e);

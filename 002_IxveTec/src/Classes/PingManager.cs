@@ -75,7 +75,8 @@ namespace IxveTec.Classes
         public void Start(List<string> ComputerList)
         {
             mComputers = ComputerList;
-            Do_PingSweep();
+            mThread = new Thread(Do_PingSweep);
+            mThread.Start();
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Management;
 using System.Data;
+using LordeRio.Classes;
 
 namespace IxveTec.Classes
 {
