@@ -160,14 +160,14 @@ void *SHGetFileInfo(const char *path, unsigned int attributes, SHFILEINFO *info,
 {
 	static uint32_t pixels[32 * 32];
 	GdiplusStartupInput input = { 1, NULL, 0, 0 };
-	uintptr_t token;
+	static uintptr_t token;
 	void *bitmap = NULL;
 	int side = (flags & SHGFI_SMALLICON) ? 16 : 32;
 	struct stat st;
 	info->hIcon = NULL;
 	if (path == NULL || stat(path, &st) != 0)
 		return NULL;
-	if (GdiplusStartup(&token, &input, NULL) != 0
+	if ((token == 0 && GdiplusStartup(&token, &input, NULL) != 0)
 	    || GdipCreateBitmapFromScan0(side, side, side * 4, PixelFormat32bppARGB, pixels, &bitmap) != 0)
 		return NULL;
 	GdipCreateHICONFromBitmap(bitmap, &info->hIcon);
