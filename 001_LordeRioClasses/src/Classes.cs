@@ -230,13 +230,13 @@ namespace LordeRio.Classes
 			public string lpParameters; 
 			public string lpDirectory; 
 			public int nShow; 
-			public int hInstApp; 
-			public int lpIDList; 
+			public IntPtr hInstApp; 
+			public IntPtr lpIDList; 
 			public string lpClass; 
-			public int hkeyClass; 
+			public IntPtr hkeyClass; 
 			public uint dwHotKey; 
-			public int hIcon; 
-			public int hProcess; 
+			public IntPtr hIcon; 
+			public IntPtr hProcess; 
 		}
 
 		[DllImport("shell32.dll", CharSet = CharSet.Unicode)]
@@ -335,9 +335,9 @@ namespace LordeRio.Classes
 			{
 				int retval = (int)ShellExecute(IntPtr.Zero, "open", Filename, "", "", SW_SHOWNORMAL);
 				// ShellExecute returns a value above 32 on success. 31 means no application is
-				// associated with the file type, and any lower value is another error code.
+				// associated with the file type, and any other value up to 32 is another error code.
 				if(retval == 31){throw new Exception("No file association for this file type!");}
-				else if(retval < 32)
+				else if(retval <= 32)
 				{
 					throw new Exception("Could not open, windows returned error code: " + retval.ToString());
 				}
@@ -351,7 +351,7 @@ namespace LordeRio.Classes
 			{
 				int retval = (int)ShellExecute(IntPtr.Zero, "edit", Filename, "", "", SW_SHOWNORMAL);
 				if(retval == 31){throw new Exception("No file association for this file type!");}
-				else if(retval < 32)
+				else if(retval <= 32)
 				{
 					throw new Exception("Could not edit, windows returned error code: " + retval.ToString());
 				}
@@ -366,7 +366,7 @@ namespace LordeRio.Classes
 			{
 				int retval = (int)ShellExecute(IntPtr.Zero, "print", Filename, "", "", SW_SHOWNORMAL);
 				if(retval == 31){throw new Exception("No file association for this file type!");}
-				else if(retval < 32)
+				else if(retval <= 32)
 				{
 					throw new Exception("Could not print, windows returned error code: " + retval.ToString());
 				}
@@ -381,7 +381,7 @@ namespace LordeRio.Classes
 			{
 				int retval = (int)ShellExecute(IntPtr.Zero, "explore", Filename, "", "", SW_SHOWNORMAL);
 				if(retval == 31){throw new Exception("No file association for this file type!");}
-				else if(retval < 32)
+				else if(retval <= 32)
 				{
 					throw new Exception("Could not explore, windows returned error code: " + retval.ToString());
 				}
@@ -396,7 +396,7 @@ namespace LordeRio.Classes
 			{
 				int retval = (int)ShellExecute(IntPtr.Zero, "find", Filename, "", "", SW_SHOWNORMAL);
 				if(retval == 31){throw new Exception("No file association for this file type!");}
-				else if(retval < 32)
+				else if(retval <= 32)
 				{
 					throw new Exception("Could not find, windows returned error code: " + retval.ToString());
 				}
@@ -442,6 +442,9 @@ namespace LordeRio.Classes
 
 			[DllImport("shell32.dll")]
 			public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags);
+
+			[DllImport("user32.dll")]
+			public static extern bool DestroyIcon(IntPtr hIcon);
 		}
 
 		private struct SHFILEINFO 
@@ -466,9 +469,10 @@ namespace LordeRio.Classes
 				SHFILEINFO shinfo = new SHFILEINFO();
 
 				// If SHGetFileInfo fails, hIcon stays IntPtr.Zero and Icon.FromHandle throws. The
-				// returned Icon wraps a shell-owned handle that this code never releases.
+				// returned Icon is a copy, so the shell's handle is destroyed here.
 				Win32.SHGetFileInfo(Filename, 0, ref shinfo, (uint)Marshal.SizeOf(shinfo), Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON);
-				System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(shinfo.hIcon);
+				System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(shinfo.hIcon).Clone();
+				Win32.DestroyIcon(shinfo.hIcon);
 				return icon;
 			}
 			catch(Exception ex)	{		throw ex;	}
@@ -481,7 +485,8 @@ namespace LordeRio.Classes
 				SHFILEINFO shinfo = new SHFILEINFO();
 
 				Win32.SHGetFileInfo(Filename, 0, ref shinfo, (uint)Marshal.SizeOf(shinfo), Win32.SHGFI_ICON | Win32.SHGFI_LARGEICON);
-				System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(shinfo.hIcon);
+				System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(shinfo.hIcon).Clone();
+				Win32.DestroyIcon(shinfo.hIcon);
 				return icon;
 			}
 			catch(Exception ex){		throw ex;	}

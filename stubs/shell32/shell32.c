@@ -42,13 +42,13 @@ typedef struct {
 	const char *lpParameters;
 	const char *lpDirectory;
 	int nShow;
-	int hInstApp;
-	int lpIDList;
+	void *hInstApp;
+	void *lpIDList;
 	const char *lpClass;
-	int hkeyClass;
+	void *hkeyClass;
 	unsigned int dwHotKey;
-	int hIcon;
-	int hProcess;
+	void *hIcon;
+	void *hProcess;
 } SHELLEXECUTEINFO;
 
 typedef struct {
@@ -147,12 +147,16 @@ void *ShellExecute(void *hwnd, const char *verb, const char *file, const char *p
 
 int ShellExecuteEx(SHELLEXECUTEINFO *info)
 {
+	if (info->cbSize != sizeof(SHELLEXECUTEINFO)) {
+		errno = EINVAL;
+		return 0;
+	}
 	fprintf(stderr, "shell32 stand-in: %s %s\n", info->lpVerb ? info->lpVerb : "open", info->lpFile ? info->lpFile : "");
 	if (info->lpFile == NULL || access(info->lpFile, F_OK) != 0) {
 		errno = ENOENT;
 		return 0;
 	}
-	info->hInstApp = 42;
+	info->hInstApp = (void *)42;
 	return 1;
 }
 
