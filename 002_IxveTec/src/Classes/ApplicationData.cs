@@ -57,6 +57,7 @@ namespace IxveTec.Classes
         public void Open()
         {
             string Filename = mFilename;
+            this.Clear();
             this.ReadXml(Filename, System.Data.XmlReadMode.ReadSchema);
             mFilename = Filename;
         }
@@ -65,6 +66,7 @@ namespace IxveTec.Classes
         {
             string Filename = mFilename;
             this.WriteXml(Filename, System.Data.XmlWriteMode.WriteSchema);
+            this.AcceptChanges();
         }
 
         #endregion END Load / Save Methods

@@ -30,7 +30,7 @@ namespace IxveTec.Classes
             RunAsInfo.UseShellExecute = false;
             RunAsInfo.LoadUserProfile = true;
 
-            Process.Start(RunAsInfo);
+            using (Process.Start(RunAsInfo)) { }
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace IxveTec.Classes
             RunAsInfo.UseShellExecute = false;
             RunAsInfo.LoadUserProfile = true;
 
-            Process.Start(RunAsInfo);
+            using (Process.Start(RunAsInfo)) { }
         }
     }
 }

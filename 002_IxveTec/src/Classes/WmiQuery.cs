@@ -78,6 +78,8 @@ namespace IxveTec.Classes
         /// </summary>
         public DataTable Search(string Computername, string QueryString)
         {
+            ManagementObjectSearcher mManage = null;
+            ManagementObjectCollection mCollection = null;
             try
             {
                 Do_OnStarted();
@@ -118,8 +120,8 @@ namespace IxveTec.Classes
                 }
 
                 ObjectQuery mWmiQuery = new ObjectQuery(mQuery);
-                ManagementObjectSearcher mManage = new ManagementObjectSearcher(mScope, mWmiQuery);
-                ManagementObjectCollection mCollection = mManage.Get();
+                mManage = new ManagementObjectSearcher(mScope, mWmiQuery);
+                mCollection = mManage.Get();
 
                 int rowcounter = 1;
                 foreach (ManagementObject mObject in mCollection)
@@ -164,6 +166,8 @@ namespace IxveTec.Classes
             }
             catch (Exception ex)
             {
+                if (mCollection != null) { mCollection.Dispose(); }
+                if (mManage != null) { mManage.Dispose(); }
                 Do_OnError(ex);
                 return null;
             }
