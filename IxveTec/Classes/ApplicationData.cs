@@ -56,16 +56,13 @@ namespace IxveTec.Classes
 
         public void Open()
         {
-            string Filename = mFilename;
             this.Clear();
-            this.ReadXml(Filename, System.Data.XmlReadMode.ReadSchema);
-            mFilename = Filename;
+            this.ReadXml(mFilename, System.Data.XmlReadMode.ReadSchema);
         }
 
         public void Save()
         {
-            string Filename = mFilename;
-            this.WriteXml(Filename, System.Data.XmlWriteMode.WriteSchema);
+            this.WriteXml(mFilename, System.Data.XmlWriteMode.WriteSchema);
             this.AcceptChanges();
         }
 

@@ -13,9 +13,8 @@ namespace IxveTec.Classes
         /// </summary>
         public static void RunAs(string Domain, string Username, string Password, string FileName, string Arguments)
         {
-            string passwordStr = Password;
             SecureString ss = new SecureString();
-            foreach(char passwordChar in passwordStr.ToCharArray())
+            foreach(char passwordChar in Password)
             {
               ss.AppendChar(passwordChar);
             }
